@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Asset/BossData")]
+public class BossData : ScriptableObject {
+	public GameObject bossPrefab;
+}
