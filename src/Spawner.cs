@@ -79,7 +79,7 @@ public class Spawner : MonoBehaviour
         if (elapsedTime >= spawnDelay)
         {
             //roll chance
-            if (Random.Range(0f, 1f) < spawnChance) Instantiate(toBeSpawned, spawnPoint.position, Quaternion.identity);
+            if (Random.Range(0f, 1f) < spawnChance) Instantiate(toBeSpawned, spawnPoint.position, Quaternion.identity).GetComponent<SpecialBitesy>().Setup(spawnPoint.position.x, spawnPoint.position.y);
 
             //reset timer
             elapsedTime = 0;

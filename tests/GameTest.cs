@@ -39,6 +39,16 @@ public abstract class GameTest
         Host.RunFrames((int)Math.Round(seconds * 60));
     }
 
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    protected static bool Until(Func<bool> condition, float seconds)
+    {
+        for (int frame = 0; frame < seconds * 60 && !condition(); frame++)
+        {
+            Host.RunFrames(1);
+        }
+        return condition();
+    }
+
     protected static T[] All<T>() where T : Object
     {
         return Object.FindObjectsOfType<T>();

@@ -1,0 +1,67 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>Job 12: Betzy and its spawners.</summary>
+public class BetzyTests : GameTest
+{
+    /// <summary>Level 2, with a short way to Betzy and no waves.</summary>
+    private static Betzy MeetBetzy(float chargeDelay, float spawnChance)
+    {
+        PlayLevel(1);
+        Scenes.Levels[1].LevelLength = 10;
+        Scenes.Levels[1].LevelEnemyData.Clear();
+        GameObject prefab = Scenes.Prefabs["Betzy"];
+        Host.SetField(prefab.GetComponent<Betzy>(), "chargeDelay", chargeDelay);
+        for (int i = 0; i < prefab.transform.childCount; i++)
+        {
+            Host.SetField(prefab.transform.GetChild(i).GetComponent<Spawner>(), "spawnChance", spawnChance);
+        }
+        Assert.True(Until(() => All<Betzy>().Any(), 5));
+        return All<Betzy>().Single();
+    }
+
+    [Fact]
+    public void SpawnersReleaseSpecialBitesyThatFliesLeft()
+    {
+        MeetBetzy(1000, 0.6f);
+        Play.Run("axis Vertical 1");
+        Assert.True(Until(() => All<SpecialBitesy>().Any(), 15));
+        SpecialBitesy minion = All<SpecialBitesy>().First();
+        float x = minion.transform.position.x;
+        Seconds(0.5f);
+        Assert.True(minion.transform.position.x < x - 1.9f);
+    }
+
+    [Fact]
+    public void ASpawnerHitThreeTimesByMissilesGoes()
+    {
+        MeetBetzy(1000, 0);
+        Seconds(3);
+        Spawner spawner = All<Spawner>().First();
+        for (int hit = 1; hit <= 3; hit++)
+        {
+            Object.Instantiate(Scenes.Prefabs["Missile"], spawner.transform.position + new Vector3(-0.5f, 0), Quaternion.identity);
+            Seconds(0.5f);
+            Assert.True(spawner);
+            Assert.Equal(hit, Played(AudioManager.Instance.EnemyHit));
+        }
+        Seconds(1.6f);
+        Assert.False(spawner);
+        Assert.Single(All<Spawner>());
+    }
+
+    [Fact]
+    public void BetzyEntersThenChargesWhereTheShipWasAndReturns()
+    {
+        Betzy betzy = MeetBetzy(1, 0);
+        Seconds(3.5f);
+        float resting = betzy.transform.position.x;
+        Assert.InRange(resting, 6f, 6.5f);
+        float ship = All<Player>().Single().transform.position.x;
+        Assert.True(Until(() => betzy.transform.position.x < ship + 2.1f, 5));
+        Assert.True(Until(() => betzy.transform.position.x == resting, 2));
+        Assert.Equal(0.8f, Scenes.HealthBars[1].sizeDelta.x / Scenes.HealthBars[0].sizeDelta.x, 3);
+    }
+}
