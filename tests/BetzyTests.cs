@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 /// <summary>Job 12: Betzy and its spawners.</summary>
 public class BetzyTests : GameTest
@@ -12,12 +11,8 @@ public class BetzyTests : GameTest
         PlayLevel(1);
         Scenes.Levels[1].LevelLength = 10;
         Scenes.Levels[1].LevelEnemyData.Clear();
-        GameObject prefab = Scenes.Prefabs["Betzy"];
-        Host.SetField(prefab.GetComponent<Betzy>(), "chargeDelay", chargeDelay);
-        for (int i = 0; i < prefab.transform.childCount; i++)
-        {
-            Host.SetField(prefab.transform.GetChild(i).GetComponent<Spawner>(), "spawnChance", spawnChance);
-        }
+        Set<Betzy>("Betzy", "chargeDelay", chargeDelay);
+        Set<Spawner>("Betzy", "spawnChance", spawnChance);
         Assert.True(Until(() => All<Betzy>().Any(), 5));
         return All<Betzy>().Single();
     }
@@ -42,7 +37,7 @@ public class BetzyTests : GameTest
         Spawner spawner = All<Spawner>().First();
         for (int hit = 1; hit <= 3; hit++)
         {
-            Object.Instantiate(Scenes.Prefabs["Missile"], spawner.transform.position + new Vector3(-0.5f, 0), Quaternion.identity);
+            Drop("Missile", spawner.transform.position + new Vector3(-0.5f, 0));
             Seconds(0.5f);
             Assert.True(spawner);
             Assert.Equal(hit, Played(AudioManager.Instance.EnemyHit));
@@ -62,6 +57,6 @@ public class BetzyTests : GameTest
         float ship = All<Player>().Single().transform.position.x;
         Assert.True(Until(() => betzy.transform.position.x < ship + 2.1f, 5));
         Assert.True(Until(() => betzy.transform.position.x == resting, 2));
-        Assert.Equal(0.8f, Scenes.HealthBars[1].sizeDelta.x / Scenes.HealthBars[0].sizeDelta.x, 3);
+        Assert.Equal(0.8f, Health(), 3);
     }
 }

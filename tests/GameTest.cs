@@ -49,6 +49,61 @@ public abstract class GameTest
         return condition();
     }
 
+    /// <summary>Holds the Vertical axis toward a height, as a player would; true once there.</summary>
+    protected static bool Steer(float y)
+    {
+        float gap = y - Ship().transform.position.y;
+        Host.SetAxis("Vertical", Math.Abs(gap) < 0.3f ? 0 : Math.Sign(gap));
+        return Math.Abs(gap) < 0.3f;
+    }
+
+    /// <summary>Sets a serialized field on the prefab's components of that type, root and parts.</summary>
+    protected static void Set<T>(string prefab, string field, object value) where T : Component
+    {
+        Transform root = Scenes.Prefabs[prefab].transform;
+        foreach (Transform part in Enumerable.Range(0, root.childCount).Select(root.GetChild).Prepend(root))
+        {
+            if (part.GetComponent<T>() != null)
+            {
+                Host.SetField(part.GetComponent<T>(), field, value);
+            }
+        }
+    }
+
+    /// <summary>Keeps only the named enemy's wave in the level, from position 0.</summary>
+    protected static EnemyData OnlyWave(int level, string enemy)
+    {
+        Scenes.Levels[level].LevelEnemyData.RemoveAll(wave => wave.enemyPrefab.name != enemy);
+        EnemyData data = Scenes.Levels[level].LevelEnemyData.Single();
+        data.startDistance = 0;
+        return data;
+    }
+
+    protected static Player Ship()
+    {
+        return All<Player>().SingleOrDefault();
+    }
+
+    protected static float Health()
+    {
+        return Scenes.HealthBars[1].sizeDelta.x / Scenes.HealthBars[0].sizeDelta.x;
+    }
+
+    protected static float Goo()
+    {
+        return Scenes.GooBars[1].sizeDelta.x / Scenes.GooBars[0].sizeDelta.x;
+    }
+
+    protected static int Lives()
+    {
+        return Scenes.LifeIcons.Count(icon => icon.activeSelf);
+    }
+
+    protected static GameObject Drop(string prefab, Vector3 position)
+    {
+        return Object.Instantiate(Scenes.Prefabs[prefab], position, Quaternion.identity);
+    }
+
     protected static T[] All<T>() where T : Object
     {
         return Object.FindObjectsOfType<T>();
