@@ -5,16 +5,13 @@ using Xunit;
 /// <summary>Job 12: Betzy and its spawners.</summary>
 public class BetzyTests : GameTest
 {
-    /// <summary>Level 2, with a short way to Betzy and no waves.</summary>
     private static Betzy MeetBetzy(float chargeDelay, float spawnChance)
     {
-        PlayLevel(1);
-        Scenes.Levels[1].LevelLength = 10;
-        Scenes.Levels[1].LevelEnemyData.Clear();
-        Set<Betzy>("Betzy", "chargeDelay", chargeDelay);
-        Set<Spawner>("Betzy", "spawnChance", spawnChance);
-        Assert.True(Until(() => All<Betzy>().Any(), 5));
-        return All<Betzy>().Single();
+        return ToBoss<Betzy>(1, () =>
+        {
+            Set<Betzy>("Betzy", "chargeDelay", chargeDelay);
+            Set<Spawner>("Betzy", "spawnChance", spawnChance);
+        });
     }
 
     [Fact]
@@ -57,6 +54,6 @@ public class BetzyTests : GameTest
         float ship = All<Player>().Single().transform.position.x;
         Assert.True(Until(() => betzy.transform.position.x < ship + 2.1f, 5));
         Assert.True(Until(() => betzy.transform.position.x == resting, 2));
-        Assert.Equal(0.8f, Health(), 3);
+        Assert.Equal(0.8f, Health(), 0.001f);
     }
 }

@@ -32,10 +32,10 @@ public class FlyingTests : GameTest
         Play.Run("axis Vertical 0");
         Play.Run("axis Horizontal 1");
         Seconds(3);
-        Assert.Equal(-9.28f + 19.56f * 0.6f, Ship().transform.position.x, 2);
+        Assert.Equal(-9.28f + 19.56f * 0.6f, Ship().transform.position.x, 0.01f);
         Play.Run("axis Horizontal -1");
         Seconds(3);
-        Assert.Equal(-9.28f, Ship().transform.position.x, 2);
+        Assert.Equal(-9.28f, Ship().transform.position.x, 0.01f);
         Assert.Equal("ShipLevel", sprite.sprite.name);
     }
 
@@ -51,7 +51,7 @@ public class FlyingTests : GameTest
             Drop("Goop", Ship().transform.position);
         }
         Host.RunFrames(2);
-        Assert.Equal(1f, Goo(), 3);
+        Assert.Equal(1f, Goo(), 0.001f);
         float before = Ship().transform.position.y;
         Play.Run("axis Vertical 1");
         Seconds(0.5f);

@@ -39,6 +39,18 @@ public abstract class GameTest
         Host.RunFrames((int)Math.Round(seconds * 60));
     }
 
+    /// <summary>Plays the level with a short way to its boss and no waves; the boss once it is there.</summary>
+    protected static T ToBoss<T>(int level, Action setup = null) where T : Boss
+    {
+        PlayLevel(level);
+        Scenes.Levels[level].LevelLength = 10;
+        Scenes.Levels[level].LevelEnemyData.Clear();
+        setup?.Invoke();
+        Assert.True(Until(() => All<T>().Any(), 4));
+        Host.RunFrames(1);
+        return All<T>().Single();
+    }
+
     /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
     protected static bool Until(Func<bool> condition, float seconds)
     {

@@ -46,10 +46,7 @@ public class ShootingTests : GameTest
     [Fact]
     public void GoopKingLosesOneHealthAHitOnceOnThePlayfieldAndItsDeathStartsTheNextLevel()
     {
-        PlayLevel(0);
-        Scenes.Levels[0].LevelLength = 10;
-        Assert.True(Until(() => All<GoopKing>().Any(), 4));
-        GoopKing king = All<GoopKing>().Single();
+        GoopKing king = ToBoss<GoopKing>(0);
         Drop("Missile", king.transform.position);
         Seconds(2.5f);
         for (int i = 0; i < 19; i++)
