@@ -178,11 +178,11 @@ public class TrashTalk : Boss
         }
         else if (y < player.transform.position.y)
         {
-            y -= yVelocity * Time.deltaTime;
+            y += yVelocity * Time.deltaTime;
         }
         else if (y > player.transform.position.y)
         {
-            y += yVelocity * Time.deltaTime;
+            y -= yVelocity * Time.deltaTime;
         }
 
         // Clamp keeps y inside the range set in Start whatever the movement did.
