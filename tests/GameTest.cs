@@ -21,9 +21,7 @@ public abstract class GameTest
     protected static void Open(int level)
     {
         Host.Reset();
-        Scenes.Register(level);
-        SceneManager.LoadScene("TitleScene");
-        Host.RunFrames(2);
+        Play.Open(level);
     }
 
     /// <summary>Presses Play on the title screen; GameScene is loaded and starts on the next frame.</summary>

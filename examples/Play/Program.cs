@@ -18,10 +18,7 @@ internal static class Play
 {
     private static void Main(string[] args)
     {
-        Scenes.Register(args.Length > 0 ? int.Parse(args[0]) : 0);
-        // One frame loads the title screen, the next starts it.
-        SceneManager.LoadScene("TitleScene");
-        Host.RunFrames(2);
+        Open(args.Length > 0 ? int.Parse(args[0]) : 0);
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -31,6 +28,15 @@ internal static class Play
                 Console.WriteLine(output);
             }
         }
+    }
+
+    /// <summary>Registers the scenes, with GameScene starting on the given level, and opens the title screen.</summary>
+    internal static void Open(int level)
+    {
+        Scenes.Register(level);
+        // One frame loads the title screen, the next starts it.
+        SceneManager.LoadScene("TitleScene");
+        Host.RunFrames(2);
     }
 
     /// <summary>Carries out one command; returns what to print, or null.</summary>

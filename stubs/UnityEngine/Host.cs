@@ -138,8 +138,7 @@ namespace UnityEngine
 
         internal static List<CircleCollider2D> Colliders()
         {
-            return objects.Where(go => go.InScene && go.ActiveInHierarchy && !go.Dying)
-                .SelectMany(go => go.components).OfType<CircleCollider2D>().Where(c => c.enabled).ToList();
+            return Object.FindObjectsOfType<CircleCollider2D>().Where(c => c.enabled && !c.gameObject.Dying).ToList();
         }
 
         /// <summary>OnCollisionEnter2D, once per contact, to both objects of colliders in different hierarchies.</summary>
