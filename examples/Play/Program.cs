@@ -18,7 +18,15 @@ internal static class Play
 {
     private static void Main(string[] args)
     {
-        Open(args.Length > 0 ? int.Parse(args[0]) : 0);
+        // The levels are made with the scenes; Open makes them again, set to start on the level asked for.
+        int level = 0;
+        Scenes.Register(level);
+        if (args.Length > 0 && !(int.TryParse(args[0], out level) && level >= 0 && level < Scenes.Levels.Count))
+        {
+            Console.WriteLine("levels: 0 to {0}", Scenes.Levels.Count - 1);
+            return;
+        }
+        Open(level);
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -47,11 +55,11 @@ internal static class Play
         {
             case null:
                 return null;
-            case "frames" when words.Length == 2:
-                Host.RunFrames(int.Parse(words[1]));
+            case "frames" when words.Length == 2 && int.TryParse(words[1], out int frames):
+                Host.RunFrames(frames);
                 return ScreenLine();
-            case "axis" when words.Length == 3:
-                Host.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+            case "axis" when words.Length == 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float axisValue):
+                Host.SetAxis(words[1], axisValue);
                 return null;
             case "click" when words.Length == 2 && new[] { "Play", "Menu", "Exit" }.Contains(words[1]):
                 TitleManager titleManager = Object.FindObjectOfType<TitleManager>();
@@ -61,13 +69,14 @@ internal static class Play
                 }
                 typeof(TitleManager).GetMethod(words[1]).Invoke(titleManager, null);
                 return null;
-            case "slider" when words.Length == 3 && (words[1] == "music" || words[1] == "sound"):
+            case "slider" when words.Length == 3 && (words[1] == "music" || words[1] == "sound")
+                && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float sliderValue):
                 Slider slider = words[1] == "music" ? Scenes.MusicSlider : Scenes.SoundSlider;
                 if (slider == null)
                 {
                     return "no sliders on this screen";
                 }
-                slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                slider.value = sliderValue;
                 return null;
             default:
                 return "commands: frames N | axis NAME VALUE | click Play|Menu|Exit | slider music|sound VALUE";
