@@ -18,15 +18,12 @@ internal static class Play
 {
     private static void Main(string[] args)
     {
-        // The levels are made with the scenes; Open makes them again, set to start on the level asked for.
-        int level = 0;
-        Scenes.Register(level);
-        if (args.Length > 0 && !(int.TryParse(args[0], out level) && level >= 0 && level < Scenes.Levels.Count))
+        int level = args.Length == 0 ? 0 : int.TryParse(args[0], out int given) ? given : -1;
+        if (!Open(level))
         {
             Console.WriteLine("levels: 0 to {0}", Scenes.Levels.Count - 1);
             return;
         }
-        Open(level);
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -38,13 +35,19 @@ internal static class Play
         }
     }
 
-    /// <summary>Registers the scenes, with GameScene starting on the given level, and opens the title screen.</summary>
-    internal static void Open(int level)
+    /// <summary>Registers the scenes, with GameScene starting on the given level, and opens the title screen;
+    /// false, with nothing opened, when the start builds no such level.</summary>
+    internal static bool Open(int level)
     {
         Scenes.Register(level);
+        if (level < 0 || level >= Scenes.Levels.Count)
+        {
+            return false;
+        }
         // One frame loads the title screen, the next starts it.
         SceneManager.LoadScene("TitleScene");
         Host.RunFrames(2);
+        return true;
     }
 
     /// <summary>Carries out one command; returns what to print, or null.</summary>
