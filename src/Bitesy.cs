@@ -57,12 +57,11 @@ public class Bitesy : Enemy
 
     private float SinLerp(float min, float max, float angle)
     {
-        // Ignores its min and max arguments and uses the fields. The angle is passed to Mathf.Sin
-        // in radians while the sweep bounds are in degrees.
+        // Ignores its min and max arguments and uses the fields. The angle is in degrees.
         var start = (yMin + yMax) / 2;
         var diff = yMax - start;
         diff /= 2;
-        return start  + (diff * Mathf.Sin(angle));
+        return start  + (diff * Mathf.Sin(angle * Mathf.Deg2Rad));
     }
 
     // Update is called once per frame

@@ -62,7 +62,7 @@ public class Bugger : Enemy
         var start = (yMin + yMax) / 2;
         var diff = yMax - start;
         diff /= 2;
-        return start + (diff * Mathf.Sin(angle));
+        return start + (diff * Mathf.Sin(angle * Mathf.Deg2Rad));
     }
 
     // Update is called once per frame

@@ -89,7 +89,7 @@ public class GloppyJoe : Enemy
     {
         var diff = yMax - center;
         diff /= 2;
-        return center + (diff * Mathf.Sin(angle));
+        return center + (diff * Mathf.Sin(angle * Mathf.Deg2Rad));
     }
 
     // Update is called once per frame

@@ -58,8 +58,7 @@ public class SpecialBitesy : Enemy
         //Set Movement Attributes
         upDownTime = Random.Range(20, 40);
 
-        // Degrees-style 180 over 20..40s, but Mathf.Sin uses radians, so the bob cycles faster
-        // than upDownTime suggests.
+        // 180 degrees over 20..40s: one sweep from -90 to 90 takes upDownTime seconds.
         anglePerSecond = 180 / upDownTime;
 
         // Integer Random.Range excludes the maximum, so this gives 4 to 7.
@@ -81,7 +80,7 @@ public class SpecialBitesy : Enemy
         var normalizedMax = yMax - normalizedMin;
         normalizedMax /= 2;
 
-        return normalizedMin + normalizedMax * Mathf.Sin(angle);
+        return normalizedMin + normalizedMax * Mathf.Sin(angle * Mathf.Deg2Rad);
     }
 
     // Update is called once per frame

@@ -31,6 +31,35 @@ public class EnemyTests : GameTest
         Assert.Equal(0.9f, Health(), 0.001f);
     }
 
+    [Theory]
+    [InlineData("Bitesy")]
+    [InlineData("Bugger")]
+    [InlineData("GloppyJoe")]
+    public void AnEnemysWaveTurnsOnlyAtTheEndOfItsSweep(string name)
+    {
+        PlayLevel(0);
+        EnemyData wave = OnlyWave(0, name);
+        wave.minUpDownTime = wave.maxUpDownTime = 1;
+        // Out of the ship's line, so Bitesy does not charge; GloppyJoe's centre sits at the ship's height.
+        Set<Bitesy>("Bitesy", "yMin", 3f);
+        Set<GloppyJoe>("GloppyJoe", "yMin", 1f);
+        Set<GloppyJoe>("GloppyJoe", "yMax", 1f);
+        Assert.True(Until(() => All<Enemy>().Any(), 5));
+        Transform enemy = All<Enemy>().Single().transform;
+        // Its first frame takes it from where it was placed onto its wave.
+        Host.RunFrames(1);
+        float y = enemy.position.y, step = 0;
+        int turns = 0;
+        for (int frame = 0; frame < 60; frame++)
+        {
+            Host.RunFrames(1);
+            float next = enemy.position.y - y;
+            turns += next * step < 0 ? 1 : 0;
+            (y, step) = (enemy.position.y, next);
+        }
+        Assert.InRange(turns, 0, 1);
+    }
+
     [Fact]
     public void BuggerDropsGoopThatFliesLeftFasterThanItself()
     {

@@ -138,6 +138,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Deg2Rad = (float)Math.PI / 180f;
+
         public static float Clamp(float value, float min, float max)
         {
             return value < min ? min : value > max ? max : value;
