@@ -155,9 +155,8 @@ public class Player : MonoBehaviour
 
 		Vector3 pos = transform.position;
 
-		// The velocity already includes per-second speed and deltaTime, and it is multiplied by
-		// them again here.
-		pos.x += xVelocity * xVelocityPerSecond * Time.deltaTime;
+		// The velocity already includes per-second speed and deltaTime.
+		pos.x += xVelocity;
 		pos.x = Mathf.Clamp(pos.x, xMin, xMax);
 
 		transform.position = pos;
@@ -171,7 +170,7 @@ public class Player : MonoBehaviour
 
 		Vector3 pos = transform.position;
 
-		pos.y += yVelocity * yVelocityPerSecond * Time.deltaTime;
+		pos.y += yVelocity;
 		pos.y = Mathf.Clamp(pos.y, yMin, yMax);
 
 		transform.position = pos;

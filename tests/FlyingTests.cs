@@ -40,6 +40,17 @@ public class FlyingTests : GameTest
     }
 
     [Fact]
+    public void TheShipRampsUpToThirtyTwoUnitsASecondOnEachAxis()
+    {
+        Play.Run("axis Vertical 1");
+        Play.Run("axis Horizontal 1");
+        Seconds(0.5f);
+        // Half a second into a one-second ramp to 32 units a second, the ship has gone about 4 units.
+        Assert.InRange(Ship().transform.position.y - 1, 4f, 4.2f);
+        Assert.InRange(Ship().transform.position.x + 9.28f, 4f, 4.2f);
+    }
+
+    [Fact]
     public void AFullGooLoadSlowsTheShip()
     {
         Play.Run("axis Vertical 1");
