@@ -145,11 +145,11 @@ public class Betzy : Boss
 
         //Charge
         elapsedStateTime += Time.deltaTime;
-        // Once the delay has passed the timer is not reset, so from then on a charge is rolled
-        // every frame until one succeeds.
+        // A charge is rolled once each time the delay passes.
         if (elapsedStateTime >= chargeDelay)
         {
             //roll for charge
+            elapsedStateTime = 0;
 
             if (Random.Range(0f, 1f) < chargeChance)
             {
@@ -202,8 +202,11 @@ public class Betzy : Boss
             player.TakeDamage(20);
             // Hitting the player ends a charge early. The return then starts from
             // chargeDestination, not from the contact point, so the position can jump.
-            state = BetzyState.Returning;
-            elapsedStateTime = 0;
+            if (state == BetzyState.Charging)
+            {
+                state = BetzyState.Returning;
+                elapsedStateTime = 0;
+            }
         }
         else if (collision.gameObject.tag == Missile.Tag)
         {

@@ -10,6 +10,7 @@ public class BetzyTests : GameTest
         return ToBoss<Betzy>(1, () =>
         {
             Set<Betzy>("Betzy", "chargeDelay", chargeDelay);
+            Set<Betzy>("Betzy", "chargeChance", 1f);
             Set<Spawner>("Betzy", "spawnChance", spawnChance);
         });
     }
@@ -42,6 +43,20 @@ public class BetzyTests : GameTest
         Seconds(1.6f);
         Assert.False(spawner);
         Assert.Single(All<Spawner>());
+    }
+
+    [Fact]
+    public void TouchingBetzyAsItEntersCostsHealthAndTheEntryGoesOn()
+    {
+        Betzy betzy = MeetBetzy(1000, 0);
+        // Where the ship can reach on a narrower screen: in Betzy's way in.
+        Ship().transform.position = new Vector3(9, 1);
+        Assert.True(Until(() => Health() < 1, 2));
+        Seconds(0.1f);
+        Assert.True(betzy.transform.position.x > 9);
+        Seconds(3);
+        Assert.Equal(6.28f, betzy.transform.position.x, 0.01f);
+        Assert.Equal(0.8f, Health(), 0.001f);
     }
 
     [Fact]
