@@ -135,12 +135,9 @@ public class Betzy : Boss
             }
         }
 
-        var x = oscillateX;
-        var y = 0f;
+        var y = SinLerp(yMin, yMax, currentAngle);
 
-        y = SinLerp(yMin, yMax, currentAngle);
-
-        transform.position = new Vector3(x, y);
+        transform.position = new Vector3(oscillateX, y);
 
 
         //Charge

@@ -102,8 +102,7 @@ public class Bitesy : Enemy
 
         var x = transform.position.x - xSpeed * Time.deltaTime;
 
-        float y = 0;
-        y = SinLerp(yMin, yMax, currentAngle);
+        float y = SinLerp(yMin, yMax, currentAngle);
         transform.position = new Vector3(x, y);
         if (x <= xMin)
         {

@@ -131,7 +131,7 @@ public class GloppyJoe : Enemy
         // Likewise fires one goop on entry; the spawned object is not given a speed.
         if(elapsedStateTime == 0)
         {
-            GameObject go = Instantiate(goop, goopSpawnPoint.transform.position, Quaternion.identity);
+            Instantiate(goop, goopSpawnPoint.transform.position, Quaternion.identity);
         }
         elapsedStateTime += Time.deltaTime;
         if(elapsedStateTime >= spitTime)
@@ -184,8 +184,7 @@ public class GloppyJoe : Enemy
 
         var x = transform.position.x - xSpeed * Time.deltaTime;
 
-        float y = 0;
-        y = SinLerp(yMin, yMax, currentAngle);
+        float y = SinLerp(yMin, yMax, currentAngle);
         transform.position = new Vector3(x, y);
         // Checked before the off-screen test, so a punch can start on the same frame.
         if(Vector3.Distance(transform.position, player.transform.position) <= minPunchDistance)

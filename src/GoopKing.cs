@@ -93,9 +93,7 @@ public class GoopKing : Boss
             }
         }
 
-        var y = 0f;
-
-        y = SinLerp(yMin, yMax, currentAngle);
+        var y = SinLerp(yMin, yMax, currentAngle);
 
         transform.position = new Vector3(transform.position.x, y);
     }

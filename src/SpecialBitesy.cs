@@ -124,9 +124,7 @@ public class SpecialBitesy : Enemy
 
         var x = transform.position.x - xSpeed * Time.deltaTime;
 
-        var y = 0f;
-
-        y = SinLerp(yMin, yMax, currentAngle);
+        var y = SinLerp(yMin, yMax, currentAngle);
 
         transform.position = new Vector3(x, y);
 
@@ -137,9 +135,7 @@ public class SpecialBitesy : Enemy
         }
 
         // 20-unit ray to the left; once it hits the player, the charge speed stays set for good.
-        var cast = Physics2D.Raycast(transform.position, new Vector2(-1, 0), 20, playerLayerMask);
-
-        if (cast) xSpeed = xChargeSpeed;
+        if (Physics2D.Raycast(transform.position, new Vector2(-1, 0), 20, playerLayerMask)) xSpeed = xChargeSpeed;
     }
 
 

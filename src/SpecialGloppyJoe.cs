@@ -133,7 +133,7 @@ public class SpecialGloppyJoe : Enemy
         spriteRenderer.sprite = SpitFrame;
         if (elapsedStateTime == 0)
         {
-            GameObject go = Instantiate(goop, goopSpawnPoint.transform.position, Quaternion.identity);
+            Instantiate(goop, goopSpawnPoint.transform.position, Quaternion.identity);
         }
         elapsedStateTime += Time.deltaTime;
         if (elapsedStateTime >= spitTime)
@@ -184,8 +184,7 @@ public class SpecialGloppyJoe : Enemy
 
         var x = transform.position.x - xSpeed * Time.deltaTime;
 
-        float y = 0;
-        y = SinLerp(yMin, yMax, currentAngle);
+        float y = SinLerp(yMin, yMax, currentAngle);
         transform.position = new Vector3(x, y);
         // Within one unit of the player it switches to punching and stops moving.
         if (Vector3.Distance(transform.position, player.transform.position) <= minPunchDistance)
