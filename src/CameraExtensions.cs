@@ -21,7 +21,7 @@ public static class CameraExtensions
         // Half-height is orthographicSize; half-width scales it by the screen aspect, e.g. size 5
         // at 1920x1080 gives about 8.89.
         if (camera.orthographic)
-            return new Vector2(camera.orthographicSize * (float)Screen.width / (float)Screen.height,
+            return new Vector2(camera.orthographicSize * Screen.width / Screen.height,
                 camera.orthographicSize);
         else
         {
