@@ -109,8 +109,7 @@ public class GoopKing : Boss
             return;
         }
 
-        // Compared against a literal tag rather than a shared constant.
-        if (collision.gameObject.tag == "PlayerMissile")
+        if (collision.gameObject.tag == Missile.Tag)
         {
             Destroy(collision.gameObject);
             currentHealth--;

@@ -35,7 +35,7 @@ public class GoopKingArms : MonoBehaviour
 
         // Eleven aim offsets from -2.5 to +2.5 in 0.5 steps spread the fan vertically around the
         // player.
-        for (var i = 0; i < 11; i++)
+        for (var i = 0; i < targetOffsets.Length; i++)
             targetOffsets[i] = new Vector3(0, -2.5f + 0.5f * i, 0);
     }
 
