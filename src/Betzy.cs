@@ -69,11 +69,11 @@ public class Betzy : Boss
     /// </summary>
     private float SinLerp(float min, float max, float angle)
     {
-        var normalizedMin = (yMin + yMax) / 2f;
-        var normalizedMax = yMax - normalizedMin;
-        normalizedMax /= 2;
+        var center = (yMin + yMax) / 2f;
+        var diff = yMax - center;
+        diff /= 2;
 
-        return normalizedMin + normalizedMax * Mathf.Sin(angle);
+        return center + diff * Mathf.Sin(angle);
     }
 
     // Update is called once per frame

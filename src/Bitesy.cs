@@ -29,17 +29,17 @@ public class Bitesy : Enemy
         base.Setup(data);
         spriteRenderer = GetComponent<SpriteRenderer>();
         // Amplitude is at most a quarter of the half-height, giving a tight wave; the centre is
-        // then shifted at random so start ± diff stays inside the original yMin..yMax.
+        // then shifted at random so center ± diff stays inside the original yMin..yMax.
         amplitude = Random.Range(0, 0.25f);
-        var start = (yMin + yMax) / 2;
-        var diff = yMax - start;
+        var center = (yMin + yMax) / 2;
+        var diff = yMax - center;
         diff *= amplitude;
-        var diffOfHalfHighTop = yMax - start - diff;
-        var diffOfHalfHighBottom = start - yMin - diff;
-        start += Random.Range(-diffOfHalfHighBottom, diffOfHalfHighTop);
+        var diffOfHalfHighTop = yMax - center - diff;
+        var diffOfHalfHighBottom = center - yMin - diff;
+        center += Random.Range(-diffOfHalfHighBottom, diffOfHalfHighTop);
 
-        yMin = start - diff;
-        yMax = start + diff;
+        yMin = center - diff;
+        yMax = center + diff;
         var startX = Random.Range(myData.xStartMin, myData.xStartMax);
         var startY = Random.Range(yMin, yMax);
         transform.position = new Vector3(startX, startY);
@@ -58,10 +58,10 @@ public class Bitesy : Enemy
     private float SinLerp(float min, float max, float angle)
     {
         // Ignores its min and max arguments and uses the fields. The angle is in degrees.
-        var start = (yMin + yMax) / 2;
-        var diff = yMax - start;
+        var center = (yMin + yMax) / 2;
+        var diff = yMax - center;
         diff /= 2;
-        return start  + (diff * Mathf.Sin(angle * Mathf.Deg2Rad));
+        return center  + (diff * Mathf.Sin(angle * Mathf.Deg2Rad));
     }
 
     // Update is called once per frame

@@ -33,16 +33,16 @@ public class Bugger : Enemy
 
         // Full 0..1 amplitude, so its wave can span the whole height, unlike Bitesy.
         amplitude = Random.Range(0, 1f);
-        var start = (yMin + yMax) / 2;
-        var diff = yMax - start;
+        var center = (yMin + yMax) / 2;
+        var diff = yMax - center;
         diff *= amplitude;
-        var diffOfHalfHighTop = yMax - start - diff;
-        var diffOfHalfHighBottom = start - yMin - diff;
-        // Random offset bounded so the band start ± diff stays within the original limits.
-        start += Random.Range(-diffOfHalfHighBottom, diffOfHalfHighTop);
+        var diffOfHalfHighTop = yMax - center - diff;
+        var diffOfHalfHighBottom = center - yMin - diff;
+        // Random offset bounded so the band center ± diff stays within the original limits.
+        center += Random.Range(-diffOfHalfHighBottom, diffOfHalfHighTop);
 
-        yMin = start - diff;
-        yMax = start + diff;
+        yMin = center - diff;
+        yMax = center + diff;
         var startX = Random.Range(myData.xStartMin, myData.xStartMax);
         var startY = Random.Range(yMin, yMax);
 
@@ -59,10 +59,10 @@ public class Bugger : Enemy
 
     private float SinLerp(float min, float max, float angle)
     {
-        var start = (yMin + yMax) / 2;
-        var diff = yMax - start;
+        var center = (yMin + yMax) / 2;
+        var diff = yMax - center;
         diff /= 2;
-        return start + (diff * Mathf.Sin(angle * Mathf.Deg2Rad));
+        return center + (diff * Mathf.Sin(angle * Mathf.Deg2Rad));
     }
 
     // Update is called once per frame

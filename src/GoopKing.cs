@@ -46,11 +46,11 @@ public class GoopKing : Boss
     /// </summary>
     private float SinLerp(float min, float max, float angle)
     {
-        var normalizedMin = (min + max) / 2f;
-        var normalizedMax = max - normalizedMin;
-        normalizedMax /= 2;
+        var center = (min + max) / 2f;
+        var diff = max - center;
+        diff /= 2;
 
-        return normalizedMin + normalizedMax * Mathf.Sin(angle);
+        return center + diff * Mathf.Sin(angle);
     }
 
     // Update is called once per frame

@@ -36,21 +36,21 @@ public class SpecialBitesy : Enemy
         amplitude = Random.Range(0f, 0.25f);
 
 
-        var normalizedMin = (yMin + yMax) / 2f;
-        var normalizedMax = yMax - normalizedMin;
+        var center = (yMin + yMax) / 2f;
+        var diff = yMax - center;
         // Half-range scaled by a random 0..0.25 gives the bob half-height.
-        normalizedMax *= amplitude;
+        diff *= amplitude;
 
-        var normalizedUp = yMax - normalizedMin - normalizedMax;
-        var normalizedDown = normalizedMin - yMin - normalizedMax;
+        var diffOfHalfHighTop = yMax - center - diff;
+        var diffOfHalfHighBottom = center - yMin - diff;
 
         // Shift the centre randomly, but only as far as keeps centre plus or minus the half-height
         // within the original limits.
-        normalizedMin += Random.Range(-normalizedDown, normalizedUp);
+        center += Random.Range(-diffOfHalfHighBottom, diffOfHalfHighTop);
 
 
-        yMin = normalizedMin - normalizedMax;
-        yMax = normalizedMin + normalizedMax;
+        yMin = center - diff;
+        yMax = center + diff;
 
 
         transform.position = new Vector3(x, y);
@@ -76,11 +76,11 @@ public class SpecialBitesy : Enemy
     /// </summary>
     private float SinLerp(float min, float max, float angle)
     {
-        var normalizedMin = (yMin + yMax) / 2f;
-        var normalizedMax = yMax - normalizedMin;
-        normalizedMax /= 2;
+        var center = (yMin + yMax) / 2f;
+        var diff = yMax - center;
+        diff /= 2;
 
-        return normalizedMin + normalizedMax * Mathf.Sin(angle * Mathf.Deg2Rad);
+        return center + diff * Mathf.Sin(angle * Mathf.Deg2Rad);
     }
 
     // Update is called once per frame
