@@ -67,14 +67,14 @@ internal class LevelManager : MonoBehaviour
         // 20-unit-wide view gets 2 + 4 = 6 tiles.
         int tilesNeeded = (int)(worldWidth / 10);
         tilesNeeded += 4;
-        float worldStartingX = Camera.main.BoundsMin().x + worldWidth / 2;
+        float worldCenterX = Camera.main.BoundsMin().x + worldWidth / 2;
         // setup tiles;
         float worldCenterY = (Camera.main.BoundsMin().y + Camera.main.BoundsMax().y) / 2;
         tilesInUse = new GameObject[tilesNeeded];
 
         // This centres the tile row on the camera. With 6 tiles and a centre at 0 the first tile
         // sits at -30 and the last at 20.
-        float startingPoint = worldStartingX - tilesNeeded / 2f * 10;
+        float startingPoint = worldCenterX - tilesNeeded / 2f * 10;
 
 		// Once a tile scrolls past this point it is moved to the far end of the row.
 		tileMinX = startingPoint - 0.5f;

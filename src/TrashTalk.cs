@@ -154,8 +154,8 @@ public class TrashTalk : Boss
 
         if (inRange)
         {
-            float playerDiff = maxY - minY;
-            float percent = (y - minY) / playerDiff;
+            float yRange = maxY - minY;
+            float percent = (y - minY) / yRange;
             // Near the bottom quarter it always moves up and near the top quarter always down, so
             // dodging never pins it against the clamp; in the middle the direction is random each
             // frame.
@@ -163,7 +163,7 @@ public class TrashTalk : Boss
             {
                 y += yVelocity * Time.deltaTime;
             }
-            else if ((maxY - y) / playerDiff < 0.25)
+            else if ((maxY - y) / yRange < 0.25)
             {
                 y -= yVelocity * Time.deltaTime;
             }
@@ -200,8 +200,8 @@ public class TrashTalk : Boss
     {
         // Fraction above 1 is clamped by Lerp, so the final frame lands exactly on moveX before
         // switching state.
-        var distance = Mathf.Lerp(startX, moveX, elapsedStateTime / enterTime);
-        transform.position = new Vector3(distance, y);
+        var x = Mathf.Lerp(startX, moveX, elapsedStateTime / enterTime);
+        transform.position = new Vector3(x, y);
         if (elapsedStateTime >= enterTime)
         {
             elapsedStateTime = 0;
