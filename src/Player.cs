@@ -90,16 +90,16 @@ public class Player : MonoBehaviour
 		float actualAmt = factor * amtToMove;
 		// Goo scales the speed down, but it never drops below the minimum speed. At full goo the
 		// ship still moves 3 units per second.
-		float newVal = Mathf.Clamp(actualAmt, minYVelocityPerSecond * Time.deltaTime, amtToMove);
+		float clampedAmt = Mathf.Clamp(actualAmt, minYVelocityPerSecond * Time.deltaTime, amtToMove);
 
-		float yMove = Input.GetAxis(VerticalAxis) * newVal;
+		float yMove = Input.GetAxis(VerticalAxis) * clampedAmt;
 
 		
 		amtToMove = xVelocityPerSecond * Time.deltaTime;
 		actualAmt = factor * amtToMove;
-		newVal = Mathf.Clamp(actualAmt, minXVelocityPerSecond * Time.deltaTime, amtToMove);
+		clampedAmt = Mathf.Clamp(actualAmt, minXVelocityPerSecond * Time.deltaTime, amtToMove);
 
-		float xMove = Input.GetAxis(HorizontalAxis) * newVal;
+		float xMove = Input.GetAxis(HorizontalAxis) * clampedAmt;
 		
 
 		bool fire = Input.GetAxis(FireAxis) != 0;
